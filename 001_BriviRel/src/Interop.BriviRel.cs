@@ -85,6 +85,15 @@ namespace BriviRel
         [DispId(209)]
         public extern virtual int Stop();
 
+        [DispId(210)]
+        public extern virtual int Volume
+        {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+
         [DispId(211)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         public extern virtual int GetTotalTrack();
@@ -93,9 +102,27 @@ namespace BriviRel
         [DispId(212)]
         public extern virtual int GetDuration();
 
+        [DispId(213)]
+        public extern virtual int AudioTrack
+        {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(215)]
         public extern virtual int GetMediaState();
+
+        [DispId(216)]
+        public extern virtual TMPAspectRatio AspectRatioMode
+        {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(217)]
@@ -138,6 +165,24 @@ namespace BriviRel
         [DispId(222)]
         public extern virtual void SetPosition([In] int AValue);
 
+        [DispId(223)]
+        public extern virtual TxActiveFormBorderStyle AxBorderStyle
+        {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+
+        [DispId(224)]
+        public extern virtual uint Color
+        {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+
         /// <summary>
         /// Returns a single BSTR instead of an array. The index later passed to SetAudioRender
         /// refers to entries in this list.
@@ -150,6 +195,14 @@ namespace BriviRel
         [DispId(227)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         public extern virtual int SetAudioRender([In] int ADevIndex);
+
+        public extern virtual event IBriviRelXEvents_OnActivateEventHandler OnActivate;
+
+        public extern virtual event IBriviRelXEvents_OnCreateEventHandler OnCreate;
+
+        public extern virtual event IBriviRelXEvents_OnDestroyEventHandler OnDestroy;
+
+        public extern virtual event IBriviRelXEvents_OnDeactivateEventHandler OnDeactivate;
     }
 
     [TypeLibType(TypeLibTypeFlags.FHidden)]
@@ -544,6 +597,65 @@ namespace BriviRel
         }
     }
 
+    internal sealed partial class IBriviRelXEvents_EventProvider
+    {
+        event IBriviRelXEvents_OnActivateEventHandler IBriviRelXEvents_Event.OnActivate
+        {
+            add { add_OnActivate(value); }
+            remove { remove_OnActivate(value); }
+        }
+
+        event IBriviRelXEvents_OnCreateEventHandler IBriviRelXEvents_Event.OnCreate
+        {
+            add { add_OnCreate(value); }
+            remove { remove_OnCreate(value); }
+        }
+
+        event IBriviRelXEvents_OnDestroyEventHandler IBriviRelXEvents_Event.OnDestroy
+        {
+            add { add_OnDestroy(value); }
+            remove { remove_OnDestroy(value); }
+        }
+
+        event IBriviRelXEvents_OnDeactivateEventHandler IBriviRelXEvents_Event.OnDeactivate
+        {
+            add { add_OnDeactivate(value); }
+            remove { remove_OnDeactivate(value); }
+        }
+
+        /// <summary>
+        /// Detaches every sink still advised and releases the connection point, under the same
+        /// lock as add and remove. A failure here is swallowed, so Dispose never throws.
+        /// </summary>
+        private void Finalize()
+        {
+            Monitor.Enter(this);
+            try
+            {
+                if (m_ConnectionPoint != null)
+                {
+                    try
+                    {
+                        foreach (IBriviRelXEvents_SinkHelper sinkHelper in m_aEventSinkHelpers)
+                        {
+                            m_ConnectionPoint.Unadvise(sinkHelper.m_dwCookie);
+                        }
+                        Marshal.ReleaseComObject(m_ConnectionPoint);
+                    }
+                    catch (Exception)
+                    {
+                    }
+                    m_ConnectionPoint = null;
+                    m_aEventSinkHelpers = null;
+                }
+            }
+            finally
+            {
+                Monitor.Exit(this);
+            }
+        }
+    }
+
     [ComVisible(false)]
     public delegate void IBriviRelXEvents_OnActivateEventHandler();
 
@@ -625,6 +737,15 @@ namespace BriviRel
         [MethodImpl(MethodImplOptions.InternalCall)]
         int Stop();
 
+        [DispId(210)]
+        int Volume
+        {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(211)]
         int GetTotalTrack();
@@ -633,9 +754,27 @@ namespace BriviRel
         [MethodImpl(MethodImplOptions.InternalCall)]
         int GetDuration();
 
+        [DispId(213)]
+        int AudioTrack
+        {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(215)]
         int GetMediaState();
+
+        [DispId(216)]
+        TMPAspectRatio AspectRatioMode
+        {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
 
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(217)]
@@ -665,6 +804,24 @@ namespace BriviRel
         [DispId(222)]
         void SetPosition([In] int AValue);
 
+        [DispId(223)]
+        TxActiveFormBorderStyle AxBorderStyle
+        {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+
+        [DispId(224)]
+        uint Color
+        {
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            get;
+            [MethodImpl(MethodImplOptions.InternalCall)]
+            set;
+        }
+
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(226)]
         [return: MarshalAs(UnmanagedType.BStr)]
@@ -673,6 +830,25 @@ namespace BriviRel
         [DispId(227)]
         [MethodImpl(MethodImplOptions.InternalCall)]
         int SetAudioRender([In] int ADevIndex);
+    }
+
+    [ComImport]
+    [Guid("C88D9CB2-6793-4A43-B189-C70658ED11E1")]
+    [CoClass(typeof(BriviRelXClass))]
+    public interface BriviRelX : IBriviRelX, IBriviRelXEvents_Event
+    {
+    }
+
+    [ComEventInterface(typeof(IBriviRelXEvents), typeof(IBriviRelXEvents_EventProvider))]
+    public interface IBriviRelXEvents_Event
+    {
+        event IBriviRelXEvents_OnActivateEventHandler OnActivate;
+
+        event IBriviRelXEvents_OnCreateEventHandler OnCreate;
+
+        event IBriviRelXEvents_OnDestroyEventHandler OnDestroy;
+
+        event IBriviRelXEvents_OnDeactivateEventHandler OnDeactivate;
     }
 
 

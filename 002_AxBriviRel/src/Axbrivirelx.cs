@@ -437,7 +437,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("GetAudioDevices", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            string _retval = this.ocx.GetAudioDevices();
+            string _retval = this.ocx.GetAudioRenderList();
             return _retval;
         }
 
@@ -447,7 +447,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("SetAudioDevice", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int _retval = this.ocx.SetAudioDevice(aDevIndex);
+            int _retval = this.ocx.SetAudioRender(aDevIndex);
             return _retval;
         }
 
