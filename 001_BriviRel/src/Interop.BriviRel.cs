@@ -149,9 +149,8 @@ namespace BriviRel
         public extern virtual int GetVideoRect([In][Out] ref int ALeft, [In][Out] ref int ATop, [In][Out] ref int AWidth, [In][Out] ref int AHeight);
 
         /// <summary>
-        /// The DispIds are not in declaration order, and some numbers such as 210, 213 and 216 are
-        /// not declared. Calls are dispatched by these ids, so each id must stay paired with its
-        /// method.
+        /// The DispIds are not in declaration order. Calls are dispatched by these ids, so each id
+        /// must stay paired with its method.
         /// </summary>
         [MethodImpl(MethodImplOptions.InternalCall)]
         [DispId(214)]
