@@ -232,8 +232,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("SetSN", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int _retval = this.ocx.SetSN(aUseName, aSN, aCS);
-            return _retval;
+            return this.ocx.SetSN(aUseName, aSN, aCS);
         }
 
         /// <summary>
@@ -246,8 +245,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("Init", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int _retval = this.ocx.Init(aMainVWHwnd, aSubVWHwnd);
-            return _retval;
+            return this.ocx.Init(aMainVWHwnd, aSubVWHwnd);
         }
 
         public virtual int UnInit()
@@ -256,8 +254,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("UnInit", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int _retval = this.ocx.UnInit();
-            return _retval;
+            return this.ocx.UnInit();
         }
 
         public virtual int SetVideoRenderType(int aVRT)
@@ -266,8 +263,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("SetVideoRenderType", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int _retval = this.ocx.SetVideoRenderType(aVRT);
-            return _retval;
+            return this.ocx.SetVideoRenderType(aVRT);
         }
 
         public virtual int OpenFile(string aFileName)
@@ -276,8 +272,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("OpenFile", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int _retval = this.ocx.OpenFile(aFileName);
-            return _retval;
+            return this.ocx.OpenFile(aFileName);
         }
 
         public virtual int CloseFile()
@@ -286,8 +281,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("CloseFile", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int _retval = this.ocx.CloseFile();
-            return _retval;
+            return this.ocx.CloseFile();
         }
 
         public virtual int Play()
@@ -296,8 +290,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("Play", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int _retval = this.ocx.Play();
-            return _retval;
+            return this.ocx.Play();
         }
 
         public virtual int Pause()
@@ -306,8 +299,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("Pause", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int _retval = this.ocx.Pause();
-            return _retval;
+            return this.ocx.Pause();
         }
 
         public virtual int Stop()
@@ -316,8 +308,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("Stop", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int _retval = this.ocx.Stop();
-            return _retval;
+            return this.ocx.Stop();
         }
 
         public virtual int GetTotalTrack()
@@ -326,8 +317,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("GetTotalTrack", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int _retval = this.ocx.GetTotalTrack();
-            return _retval;
+            return this.ocx.GetTotalTrack();
         }
 
         public virtual int GetDuration()
@@ -336,8 +326,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("GetDuration", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int _retval = this.ocx.GetDuration();
-            return _retval;
+            return this.ocx.GetDuration();
         }
 
         public virtual int GetMediaState()
@@ -346,8 +335,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("GetMediaState", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int _retval = this.ocx.GetMediaState();
-            return _retval;
+            return this.ocx.GetMediaState();
         }
 
         public virtual int SetVideoRatio(float aValue)
@@ -356,8 +344,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("SetVideoRatio", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int _retval = this.ocx.SetVideoRatio(aValue);
-            return _retval;
+            return this.ocx.SetVideoRatio(aValue);
         }
 
         public virtual int CapImage(string aFileName)
@@ -366,8 +353,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("CapImage", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int _retval = this.ocx.CapImage(aFileName);
-            return _retval;
+            return this.ocx.CapImage(aFileName);
         }
 
         public virtual int CheckIsGetPosition()
@@ -376,8 +362,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("CheckIsGetPosition", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int _retval = this.ocx.CheckIsGetPosition();
-            return _retval;
+            return this.ocx.CheckIsGetPosition();
         }
 
         public virtual int SetVideoRect(int aLeft, int aTop, int aWidth, int aHeight)
@@ -386,8 +371,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("SetVideoRect", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int _retval = this.ocx.SetVideoRect(aLeft, aTop, aWidth, aHeight);
-            return _retval;
+            return this.ocx.SetVideoRect(aLeft, aTop, aWidth, aHeight);
         }
 
         /// <summary>
@@ -400,8 +384,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("GetVideoRect", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int _retval = this.ocx.GetVideoRect(ref aLeft, ref aTop, ref aWidth, ref aHeight);
-            return _retval;
+            return this.ocx.GetVideoRect(ref aLeft, ref aTop, ref aWidth, ref aHeight);
         }
 
         public virtual int GetPosition()
@@ -410,8 +393,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("GetPosition", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int _retval = this.ocx.GetPosition();
-            return _retval;
+            return this.ocx.GetPosition();
         }
 
         /// <summary>
@@ -437,8 +419,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("GetAudioDevices", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            string _retval = this.ocx.GetAudioRenderList();
-            return _retval;
+            return this.ocx.GetAudioRenderList();
         }
 
         public virtual int SetAudioDevice(int aDevIndex)
@@ -447,8 +428,7 @@ namespace AxBriviRel
             {
                 throw new AxHost.InvalidActiveXStateException("SetAudioDevice", AxHost.ActiveXInvokeKind.MethodInvoke);
             }
-            int _retval = this.ocx.SetAudioRender(aDevIndex);
-            return _retval;
+            return this.ocx.SetAudioRender(aDevIndex);
         }
 
         /// <summary>
@@ -559,26 +539,22 @@ namespace AxBriviRel
         {
             // The COM callbacks carry no arguments, so a fresh empty EventArgs is all that is
             // passed on.
-            System.EventArgs e = new System.EventArgs();
-            this.parent.RaiseOnOnActivate(this.parent, e);
+            this.parent.RaiseOnOnActivate(this.parent, new System.EventArgs());
         }
 
         public virtual void OnCreate()
         {
-            System.EventArgs e = new System.EventArgs();
-            this.parent.RaiseOnOnCreate(this.parent, e);
+            this.parent.RaiseOnOnCreate(this.parent, new System.EventArgs());
         }
 
         public virtual void OnDestroy()
         {
-            System.EventArgs e = new System.EventArgs();
-            this.parent.RaiseOnOnDestroy(this.parent, e);
+            this.parent.RaiseOnOnDestroy(this.parent, new System.EventArgs());
         }
 
         public virtual void OnDeactivate()
         {
-            System.EventArgs e = new System.EventArgs();
-            this.parent.RaiseOnOnDeactivate(this.parent, e);
+            this.parent.RaiseOnOnDeactivate(this.parent, new System.EventArgs());
         }
     }
 
