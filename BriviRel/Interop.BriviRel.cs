@@ -274,33 +274,13 @@ namespace BriviRel
 
         private void Init()
         {
-            System.Runtime.InteropServices.ComTypes.IConnectionPoint ppCP = null;
-            // These bytes form the identifier passed to FindConnectionPoint, so they must name the
-            // outgoing interface the control exposes. Changing them makes FindConnectionPoint
-            // fail, and then no events can be subscribed.
-            Guid guid = new Guid(new byte[]
-			{
-				69,
-				13,
-				99,
-				145,
-				177,
-				41,
-				17,
-				67,
-				179,
-				143,
-				105,
-				206,
-				0,
-				92,
-				212,
-				178
-			});
+            // The identifier passed to FindConnectionPoint names the outgoing interface the control
+            // exposes. If it named another, FindConnectionPoint would fail, and then no events
+            // could be subscribed.
+            Guid guid = typeof(IBriviRelXEvents).GUID;
             // If the container has no such connection point, this call throws. Because Init runs
             // under the lock inside try/finally, the lock is still released.
-            m_ConnectionPointContainer.FindConnectionPoint(ref guid, out ppCP);
-            m_ConnectionPoint = (System.Runtime.InteropServices.ComTypes.IConnectionPoint)ppCP;
+            m_ConnectionPointContainer.FindConnectionPoint(ref guid, out m_ConnectionPoint);
             m_aEventSinkHelpers = new System.Collections.ArrayList();
         }
 
