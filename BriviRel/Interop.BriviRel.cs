@@ -298,11 +298,9 @@ namespace BriviRel
                     Init();
                 }
                 IBriviRelXEvents_SinkHelper sinkHelper = new IBriviRelXEvents_SinkHelper();
-                int cookie = 0;
                 // Every handler gets its own sink and its own Advise call, even for the same
                 // event, so N subscriptions mean N callbacks from the control per event.
-                m_ConnectionPoint.Advise(sinkHelper, out cookie);
-                sinkHelper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 // The delegate is assigned after Advise returns. An event fired in that gap
                 // reaches a sink whose delegate is still null, and the null check in the sink
                 // drops it.
@@ -349,7 +347,6 @@ namespace BriviRel
                                     Marshal.ReleaseComObject(m_ConnectionPoint);
                                     m_ConnectionPoint = null;
                                     m_aEventSinkHelpers = null;
-                                    break;
                                 }
                                 break;
                             }
@@ -378,9 +375,7 @@ namespace BriviRel
                     Init();
                 }
                 IBriviRelXEvents_SinkHelper sinkHelper = new IBriviRelXEvents_SinkHelper();
-                int cookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out cookie);
-                sinkHelper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_OnCreateDelegate = value;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
@@ -413,7 +408,6 @@ namespace BriviRel
                                     Marshal.ReleaseComObject(m_ConnectionPoint);
                                     m_ConnectionPoint = null;
                                     m_aEventSinkHelpers = null;
-                                    break;
                                 }
                                 break;
                             }
@@ -442,9 +436,7 @@ namespace BriviRel
                     Init();
                 }
                 IBriviRelXEvents_SinkHelper sinkHelper = new IBriviRelXEvents_SinkHelper();
-                int cookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out cookie);
-                sinkHelper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_OnDestroyDelegate = value;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
@@ -477,7 +469,6 @@ namespace BriviRel
                                     Marshal.ReleaseComObject(m_ConnectionPoint);
                                     m_ConnectionPoint = null;
                                     m_aEventSinkHelpers = null;
-                                    break;
                                 }
                                 break;
                             }
@@ -506,9 +497,7 @@ namespace BriviRel
                     Init();
                 }
                 IBriviRelXEvents_SinkHelper sinkHelper = new IBriviRelXEvents_SinkHelper();
-                int cookie = 0;
-                m_ConnectionPoint.Advise(sinkHelper, out cookie);
-                sinkHelper.m_dwCookie = cookie;
+                m_ConnectionPoint.Advise(sinkHelper, out sinkHelper.m_dwCookie);
                 sinkHelper.m_OnDeactivateDelegate = value;
                 m_aEventSinkHelpers.Add(sinkHelper);
             }
@@ -541,7 +530,6 @@ namespace BriviRel
                                     Marshal.ReleaseComObject(m_ConnectionPoint);
                                     m_ConnectionPoint = null;
                                     m_aEventSinkHelpers = null;
-                                    break;
                                 }
                                 break;
                             }
